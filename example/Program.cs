@@ -26,6 +26,7 @@ public static class Program
 		new GameObject("Network").AddComponent<RandomMatchmaker>();
 
 		Send("Start");
+		Send("OnGUI");
 		LineRenderer renderer = line.GetComponentInChildren<LineRenderer>();
 		Console.WriteLine("line {0} -> {1}, width {2}, colour {3}",
 			renderer.positions[0], renderer.positions[1], renderer.startWidth, renderer.startColor);
