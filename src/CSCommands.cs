@@ -6,23 +6,28 @@ public class CSCommands : MonoBehaviour {
     public GameObject target;
 
     // show() and hide() come on the receive thread, where no scene calls are allowed:
-    // they only note the wish, and Update applies it.
+    // they only note the wish, under a lock, and Update applies it.
     private bool? showTarget;
+    private readonly object wishLock = new object();
 
     public
     void show() {
-        showTarget = true;
+        lock (wishLock) showTarget = true;
     }
 
     public
     void hide() {
-        showTarget = false;
+        lock (wishLock) showTarget = false;
     }
 
     void Update() {
-        if (showTarget.HasValue) {
-            target.SetActive(showTarget.Value);
+        bool? wish;
+        lock (wishLock) {
+            wish = showTarget;
             showTarget = null;
+        }
+        if (wish.HasValue) {
+            target.SetActive(wish.Value);
         }
     }
 }

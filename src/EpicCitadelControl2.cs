@@ -215,11 +215,11 @@ public class EpicCitadelControl2 : MonoBehaviour
 		{
 			//	Move the player
 			characterController = (CharacterController)GetComponent("CharacterController");
-			// Gravity adds -20 per second to vertical speed, and a jump sets it to 9. Horizontal
-			// speed here is never changed.
-			if (characterController.isGrounded && Input.GetButton("Jump"))
+			// Gravity adds -20 per second to vertical speed, and on the ground it starts again from 0,
+			// or from 9 for a jump. Horizontal speed here is never changed.
+			if (characterController.isGrounded)
 			{
-				moveDirection.y = 9;
+				moveDirection.y = Input.GetButton("Jump") ? 9 : 0;
 			}
 			moveDirection.y -= 20 * Time.deltaTime;
 			characterController.Move(moveDirection * Time.deltaTime);

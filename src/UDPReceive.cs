@@ -53,22 +53,22 @@ public class UDPReceive : MonoBehaviour {
     }
 
     void Update() {
-        if (lastReceivedCommand.IndexOf("pos") > -1)
+        // take and clear in one step, so a command stored meanwhile is not lost
+        string command = Interlocked.Exchange(ref lastReceivedCommand, String.Empty);
+        if (command.IndexOf("pos") > -1)
         {
-            jscommands.pos(lastReceivedCommand);
+            jscommands.pos(command);
         }
 
-        if (lastReceivedCommand.IndexOf("rotp") > -1)
+        if (command.IndexOf("rotp") > -1)
         {
-            jscommands.rotPlayer(lastReceivedCommand);
+            jscommands.rotPlayer(command);
         }
 
-        if (lastReceivedCommand.IndexOf("rotc") > -1)
+        if (command.IndexOf("rotc") > -1)
         {
-            jscommands.rotCamera(lastReceivedCommand);    
+            jscommands.rotCamera(command);    
         }
-
-        lastReceivedCommand = String.Empty;
     }
     
     
