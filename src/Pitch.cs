@@ -7,7 +7,7 @@ public class Pitch : MonoBehaviour {
 	
 	void Start () {
 		// Needs an object tagged GameController with UDPReceive2 in its children.
-		GameObject controller = GameObject.FindGameObjectWithTag("GameController") as GameObject;
+		GameObject controller = GameObject.FindGameObjectWithTag("GameController");
 		faceAPI = controller.GetComponentInChildren<UDPReceive2>();
 	}
 	

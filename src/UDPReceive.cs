@@ -33,7 +33,7 @@ public class UDPReceive : MonoBehaviour {
 
         port = 8051;
         
-        print("Test-Sending to this Port: nc -u 127.0.0.1  " + port + "" + "");
+        print("Test-Sending to this Port: nc -u 127.0.0.1  " + port);
         
 
 
