@@ -106,8 +106,7 @@ public class EpicCitadelControl2 : MonoBehaviour
 	
 	void SetTarget(Vector2 screenPos)
 	{
-		Vector3 pos = new Vector3(screenPos.x, screenPos.y, 0);
-		Ray ray = _camera.ScreenPointToRay(pos);
+		Ray ray = _camera.ScreenPointToRay(screenPos);
 		RaycastHit hit;
 		
 		// A tap that hits no collider keeps the current target.
@@ -238,8 +237,7 @@ public class EpicCitadelControl2 : MonoBehaviour
 	void Rotate()
 	{
 		Vector3 deltaOld, deltaNew;
-		Ray r1 = _camera.ScreenPointToRay(rightFingerLastPoint);
-		deltaOld = r1.direction;
+		deltaOld = _camera.ScreenPointToRay(rightFingerLastPoint).direction;
 		deltaNew = _camera.ScreenPointToRay(rightFingerCurrentPoint).direction;
 		Quaternion q = new Quaternion();
 		q.SetFromToRotation(deltaOld, deltaNew);
@@ -249,9 +247,7 @@ public class EpicCitadelControl2 : MonoBehaviour
 		q.SetFromToRotation(cameraTransform.InverseTransformDirection(deltaOld), 
 		                    cameraTransform.InverseTransformDirection(deltaNew));
 		float x = kInverse ? q.eulerAngles.x * rotationSpeed : -q.eulerAngles.x * rotationSpeed;
-		Quaternion xQuaternion = Quaternion.Euler(x, 0, 0);
-		Quaternion rot = xQuaternion * cameraTransform.localRotation;
-		cameraTransform.localRotation = rot;
+		cameraTransform.localRotation = Quaternion.Euler(x, 0, 0) * cameraTransform.localRotation;
 		// Each frame applies only the movement since the previous frame.
 		rightFingerLastPoint = rightFingerCurrentPoint;
 	}

@@ -20,11 +20,10 @@ public class Translation : MonoBehaviour {
 
     private
     void Update() {
-        Vector3 pos;
         //get 3 coordinates from there
         Vector3 target = transform.position;
         //translate your object wrt retrieved coordinates
-        pos = new Vector3(Mathf.Lerp(target.x - orgPos.x, faceAPI.xPos*multiplyer, Time.deltaTime * 2f),
+        Vector3 pos = new Vector3(Mathf.Lerp(target.x - orgPos.x, faceAPI.xPos*multiplyer, Time.deltaTime * 2f),
             Mathf.Lerp(transform.position.y-orgPos.y, faceAPI.yPos*multiplyer, Time.deltaTime * 2f),
             Mathf.Lerp(transform.position.z-orgPos.z, (faceAPI.zPos+zOffset)*-multiplyer,Time.deltaTime*2f));
 
